@@ -77,7 +77,7 @@ public class MenuScript : MonoBehaviour
 
             if (t < 1.0f)
             {
-                Vector3 vectis = new Vector3(Mathf.LerpAngle(startX, endX, t), Mathf.LerpAngle(startY, endY, t),0);
+                Vector3 vectis = new Vector3(Mathf.Lerp(startX, endX, t), Mathf.Lerp(startY, endY, t),0);
                 targetTransform.position = vectis;
                 yield return null;
             }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class boatScript : MonoBehaviour {
     private Vector2 vel;
     private Vector2 accel;
-    public bool godMode = true;
+    public bool godMode = false;
     private int gravity = -500;
     private int SPEED = 500;
     private float count = 0;
@@ -147,7 +147,7 @@ public class boatScript : MonoBehaviour {
             {
               
                 collidedWith.GetComponent<Enemy>().setDead();
-                // godMode is on by default, so enemies die but the boat survives.
+                // godMode is off by default; when it is set, enemies die but the boat survives.
                 if (!godMode)
                 {
 

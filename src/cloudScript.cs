@@ -8,8 +8,8 @@ public class cloudScript : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        // SPEED is negated, so the default of -30 moves right at 30 per second.
-        vel = new Vector2(-SPEED, 0);
+        // SPEED is the signed velocity, so the default of -30 moves left at 30 per second.
+        vel = new Vector2(SPEED, 0);
     }
 
     // Update is called once per frame
