@@ -85,10 +85,9 @@ public class MenuScript : MonoBehaviour
             {
                 Vector3 vectis = new Vector3(endX, endY, 0);
                 targetTransform.position = vectis;
-                // Stops the routine currently stored in animatorCoroutine, which is the most
-                // recently started slide.
-                StopCoroutine(animatorCoroutine);
-                yield return null;
+                // Ends this routine, not the one stored in animatorCoroutine, which may be a newer
+                // slide.
+                yield break;
             }
         }
 

@@ -357,6 +357,11 @@ public class JobTests
         Play("click BackFromCredits");
         Play("x60");
         Near(-1200, menu.creditsTransform.position.y);
+        Play("click Credits");
+        Play("x10");
+        Play("click BackFromCredits");
+        Play("x60");
+        Near(-1200, menu.creditsTransform.position.y);
 
         Play("click Collectibles");
         Play("x60");
