@@ -36,11 +36,11 @@ public class HighScoreScript : MonoBehaviour {
 	void Start(){
 		System.Random r = new System.Random();
 
-		AddScore (r.Next () * 1000);
-		AddScore (r.Next () * 1000);
-		AddScore (r.Next () * 1000);
-		AddScore (r.Next () * 1000);
-		AddScore (r.Next () * 1000);
+		AddScore (r.Next (1000));
+		AddScore (r.Next (1000));
+		AddScore (r.Next (1000));
+		AddScore (r.Next (1000));
+		AddScore (r.Next (1000));
 
 		// Centers the boxes horizontally on the screen.
 		xPosition = Screen.width / 2 - rectWidth / 2;
@@ -50,7 +50,7 @@ public class HighScoreScript : MonoBehaviour {
 		//Generates random score for testing
 		if (Input.GetKeyDown (KeyCode.T)) {
 			System.Random r = new System.Random ();
-			AddScore (r.Next () * 1000);
+			AddScore (r.Next (1000));
 		}
 	}
 

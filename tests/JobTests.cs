@@ -389,12 +389,13 @@ public class JobTests
         Load(SceneNamesScript.Menu);
         List<int> scores = HighScoreScript.GetScoreList();
         Assert.Equal(scores.OrderByDescending(s => s), scores);
+        Assert.All(scores, s => Assert.InRange(s, 0, 999));
         Assert.Equal(scores.Select((s, i) => (i + 1) + "-" + s), PlayerLoop.boxes.Select(b => b.text));
         Assert.Equal(5, PlayerLoop.boxes.Count);
 
         highScores.SetValue(null, Enumerable.Repeat(int.MinValue, 5).ToList());
         Play("T");
-        Assert.True(HighScoreScript.GetScoreList()[0] > int.MinValue);
+        Assert.InRange(HighScoreScript.GetScoreList()[0], 0, 999);
         Assert.Equal("1-" + HighScoreScript.GetScoreList()[0], PlayerLoop.boxes[0].text);
         Play("click HighScoresMenu");
         Assert.Equal(SceneNamesScript.Menu, PlayerLoop.scene);
