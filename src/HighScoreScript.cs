@@ -23,7 +23,7 @@ public class HighScoreScript : MonoBehaviour {
 	public int yPositionExtra = 75;
 
 	public void GoToMenu(){
-		SceneManager.SetActiveScene(SceneManager.GetSceneByName(SceneNamesScript.Menu));
+		SceneManager.LoadScene(SceneNamesScript.Menu);
 	}
 
 	/*

@@ -397,7 +397,9 @@ public class JobTests
         Play("T");
         Assert.InRange(HighScoreScript.GetScoreList()[0], 0, 999);
         Assert.Equal("1-" + HighScoreScript.GetScoreList()[0], PlayerLoop.boxes[0].text);
+        GameObject shown = GameObject.Find("HighScores");
         Play("click HighScoresMenu");
+        Assert.True(shown == null);
         Assert.Equal(SceneNamesScript.Menu, PlayerLoop.scene);
     }
 

@@ -279,29 +279,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         /// <summary>Takes effect at the top of the next frame.</summary>
         public static void LoadScene(string sceneName)
         {
             PlayerLoop.loading = sceneName;
-        }
-
-        /// <summary>The scene if it is loaded; else an invalid one, with no name.</summary>
-        public static Scene GetSceneByName(string name)
-        {
-            return new Scene { name = name == PlayerLoop.scene ? name : null };
-        }
-
-        /// <summary>Only the loaded scene can be made active; there is just one at a time.</summary>
-        public static bool SetActiveScene(Scene scene)
-        {
-            return scene.name != null && scene.name == PlayerLoop.scene;
         }
     }
 }
