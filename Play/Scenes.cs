@@ -93,6 +93,8 @@ public static class Scenes
         GameObject barrel = Make("barrel", 0, 0, manager.barrel);
         barrel.AddComponent<fixedEnemy>();
         AddSolid(barrel, 80, 80);
+        // Ignore Raycast, so that its own raycaster's ray passes it and finds the water.
+        barrel.layer = 2;
         GameObject barrelRaycaster = Make("barrelRaycaster", 0, 1300, manager.barrel);
         barrelRaycaster.AddComponent<enemyRaycaster>().barril = barrel;
         barrelRaycaster.AddComponent<LineRenderer>();

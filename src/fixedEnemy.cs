@@ -9,8 +9,8 @@ public class fixedEnemy : Enemy {
 	}
     void fixNormal()
     {
-        // Uses boatRaycaster's hit, not its own, so it rides the sea height under that raycaster.
-        hit = boatRaycaster.inst().getSeaNormal();
+        // Uses the hit of its sibling enemyRaycaster, so it rides the sea height under itself.
+        hit = transform.parent.GetComponentInChildren<enemyRaycaster>().getSeaNormal();
         if (hit.collider != null)
         {
             float angle = Vector2.Angle(Vector2.up, hit.normal);

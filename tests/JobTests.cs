@@ -237,6 +237,10 @@ public class JobTests
         Play("x6");
         Near(x - 30, barrel.transform.position.x);
         Near(WaterTop(), barrel.transform.position.y);
+        Transform under = Children("WaterManager")[1];
+        under.position = new Vector3(barrel.transform.position.x + 1200, 0);
+        Play("x30");
+        Near(under.position.y + 100, barrel.transform.position.y);
         Assert.Equal(barrel.transform.position.x, barrel.transform.parent.GetComponentInChildren<enemyRaycaster>().transform.position.x);
         GameObject root = barrel.transform.parent.gameObject;
         Assert.True(RunUntilRemoved(manager, root, barrel.transform) < -1100);

@@ -96,7 +96,7 @@ namespace UnityEngine
 
         static GameObject Clone(GameObject original, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(original.name) { tag = original.tag, activeSelf = original.activeSelf };
+            var copy = new GameObject(original.name) { tag = original.tag, layer = original.layer, activeSelf = original.activeSelf };
             map[original] = copy;
             map[original.transform] = copy.transform;
             copy.transform.localPosition = original.transform.localPosition;
@@ -169,6 +169,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
         public string tag = "Untagged";
+        /// <summary>Layer 2 is the engine's Ignore Raycast: Physics2D.Raycast passes through it.</summary>
+        public int layer;
         public bool activeSelf { get; internal set; } = true;
 
         /// <summary>Makes an object in the loaded scene.</summary>

@@ -46,7 +46,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        /// <summary>The nearest active box collider that the ray enters within distance; a hit with no collider when none is.</summary>
+        /// <summary>The nearest active box collider off the Ignore Raycast layer that the ray enters within distance; a hit with no collider when none is.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity)
         {
             float length = (float)Math.Sqrt(Vector2.Dot(direction, direction));
@@ -55,7 +55,7 @@ namespace UnityEngine
             float nearestDistance = distance;
             foreach (Component c in PlayerLoop.components)
             {
-                if (!(c is BoxCollider2D box) || !box.gameObject.activeInHierarchy)
+                if (!(c is BoxCollider2D box) || !box.gameObject.activeInHierarchy || box.gameObject.layer == 2)
                 {
                     continue;
                 }
