@@ -77,14 +77,12 @@ public class MenuScript : MonoBehaviour
 
             if (t < 1.0f)
             {
-                Vector3 vectis = new Vector3(Mathf.Lerp(startX, endX, t), Mathf.Lerp(startY, endY, t),0);
-                targetTransform.position = vectis;
+                targetTransform.position = new Vector3(Mathf.Lerp(startX, endX, t), Mathf.Lerp(startY, endY, t),0);
                 yield return null;
             }
             else
             {
-                Vector3 vectis = new Vector3(endX, endY, 0);
-                targetTransform.position = vectis;
+                targetTransform.position = new Vector3(endX, endY, 0);
                 // Ends this routine, not the one stored in animatorCoroutine, which may be a newer
                 // slide.
                 yield break;
