@@ -28,7 +28,7 @@ public class enemyRaycaster : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        RaycastHit2D hit = getSeaNormal();
+        getSeaNormal();
 
         // Follows barril's x position while keeping its own height.
         transform.position = new Vector2(barril.transform.position.x, transform.position.y);
