@@ -226,10 +226,10 @@ public class EnemyAndColletibleManager : MonoBehaviour
     {
         Vector3 spawnerLocation = spawnersArray[rand].position;
         // Only x comes from the spawner. The collectible's y is random in -400..399.
-        int rand2 = Random.Range(-400, 400);
+        int randomY = Random.Range(-400, 400);
 
         GameObject collectTemp = Instantiate(collectiblesPrefabArray[rand]);
-        collectTemp.transform.position = new Vector3(spawnerLocation.x, rand2, 0);
+        collectTemp.transform.position = new Vector3(spawnerLocation.x, randomY, 0);
         collectTemp.transform.parent = transform;
         collectTemp.GetComponent<Collectible>().velocity = collectibleVelocity;
         collectTemp.GetComponent<Collectible>().itemDestroyerTransform = itemDestroyer;
@@ -260,8 +260,8 @@ public class EnemyAndColletibleManager : MonoBehaviour
         if (obtained)
         {
             //Gets random number between 0 and 100 to see if it is an enemy or a collectible.
-            int rand2 = Random.Range(0, 101);
-            if (rand2 < karmaPercentage)
+            int karmaRoll = Random.Range(0, 101);
+            if (karmaRoll < karmaPercentage)
             {
                 instantiatedObjectType = "collectible";
             }
