@@ -1,4 +1,4 @@
-// One short test for each job of the game (shared/jobs.md), then the rules that they rest on. Each
+// One short test for each job of the game, then the rules that they rest on. Each
 // loads its scene through Play's builders and plays typed lines as a player would.
 using System;
 using System.Collections.Generic;
